@@ -10,7 +10,7 @@ namespace UnityEngine
     public class Object
     {
         // The live components, as the engine keeps them.
-        private static readonly List<Object> _Live = new List<Object>();
+        private static readonly List<MonoBehaviour> _Live = new List<MonoBehaviour>();
 
         public static Object[] FindObjectsOfType(Type type)
         {
@@ -18,11 +18,11 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Removes the object and, for a GameObject, all its components.
+        /// Removes all the components of a GameObject, the only kind the scripts destroy.
         /// </summary>
         public static void DestroyImmediate(Object obj)
         {
-            _Live.RemoveAll(o => o == obj || (o is MonoBehaviour && ((MonoBehaviour)o).gameObject == obj));
+            _Live.RemoveAll(component => component.gameObject == obj);
         }
 
         /// <summary>
@@ -32,9 +32,9 @@ namespace UnityEngine
         {
         }
 
-        internal static void Register(Object obj)
+        internal static void Register(MonoBehaviour component)
         {
-            _Live.Add(obj);
+            _Live.Add(component);
         }
     }
 
