@@ -164,7 +164,7 @@ public class CurrencySystem : MonoBehaviour
     {
         // The path is relative to a Resources folder and given without file extension.
         TextAsset targetFile = Resources.Load(_DefaultSettingPath) as TextAsset;
-        _CurrencyOwned = XMLSerializer.Deserialize2<SerializableDictionary<CurrencyType, float>>(targetFile.text);
+        _CurrencyOwned = XMLSerializer.DeserializeFromText<SerializableDictionary<CurrencyType, float>>(targetFile.text);
 
         Save();
     }

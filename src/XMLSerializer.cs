@@ -17,13 +17,13 @@ public static class XMLSerializer
 
     public static T Deserialize<T>(string path)
     {
-        return Deserialize2<T>(ES2.Load(path, ES2Config));
+        return DeserializeFromText<T>(ES2.Load(path, ES2Config));
     }
 
     /// <summary>
     /// Reads an object from XML text rather than from storage.
     /// </summary>
-    public static T Deserialize2<T>(string text)
+    public static T DeserializeFromText<T>(string text)
     {
         return (T)new XmlSerializer(typeof(T)).Deserialize(new StringReader(text));
     }

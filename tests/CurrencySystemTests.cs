@@ -148,9 +148,9 @@ public class CurrencySystemTests : IDisposable
         XMLSerializer.Serialize("dictionary.xml", written);
         Assert.Equal(written, XMLSerializer.Deserialize<SerializableDictionary<string, float>>("dictionary.xml"));
 
-        Assert.Empty(XMLSerializer.Deserialize2<SerializableDictionary<string, float>>("<dictionary />"));
+        Assert.Empty(XMLSerializer.DeserializeFromText<SerializableDictionary<string, float>>("<dictionary />"));
 
         string item = "<item><key><string>a</string></key><value><float>1</float></value></item>";
-        Assert.Throws<InvalidOperationException>(() => XMLSerializer.Deserialize2<SerializableDictionary<string, float>>("<dictionary>" + item + item + "</dictionary>"));
+        Assert.Throws<InvalidOperationException>(() => XMLSerializer.DeserializeFromText<SerializableDictionary<string, float>>("<dictionary>" + item + item + "</dictionary>"));
     }
 }
