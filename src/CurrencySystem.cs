@@ -70,8 +70,7 @@ public class SerializableDictionary<TKey, TValue> : Dictionary<TKey,TValue>, Sys
             writer.WriteEndElement();
 
             writer.WriteStartElement("value");
-            TValue value = this[key];
-            valueSerializer.Serialize(writer, value, ns);
+            valueSerializer.Serialize(writer, this[key], ns);
             writer.WriteEndElement();
 
             writer.WriteEndElement();
@@ -120,10 +119,9 @@ public class CurrencySystem : MonoBehaviour
         DontDestroyOnLoad(this);
 
         //Load/Initialize default setting
-        Array CurrencyTypeList = Enum.GetValues(typeof(CurrencyType));
         // Every currency starts at zero so lookups never miss a key, but a loaded file replaces
         // this whole dictionary, so a type missing from the file makes later lookups throw.
-        foreach (CurrencyType currencyType in CurrencyTypeList)
+        foreach (CurrencyType currencyType in Enum.GetValues(typeof(CurrencyType)))
         {
             _CurrencyOwned[currencyType] = 0;
         }
